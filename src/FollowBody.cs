@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class FollowBody : MonoBehaviour
+{
+    public Transform Target;
+    public Vector3 Offset = new Vector3(-1, 0f, 0f);
+    void LateUpdate()
+    {
+        transform.position = Target.position;
+        transform.position += Offset;
+    }
+}

@@ -1,0 +1,40 @@
+using Hoops.Data;
+using Hoops.Util;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Hoops.Logic
+{
+    public class FruitItem : BaseItem
+    {
+        public Image Img;
+        public int ScoreValue;
+
+
+        public FruitItem()
+        {
+        }
+
+        public override void OnUse()
+        {
+            IsUsed = true;
+            var userModel = Model.Holder.UserModel;
+            var gameModel = Model.Holder.GameModel;
+            gameModel.ScoreUp(ScoreValue);
+        }
+
+        public override string Text()
+        {
+            return "+" + ScoreValue.ToString();
+        }
+        public override Color TextColor()
+        {
+            return new Color(254f/255f,223f/255f,71f/255f);
+        }
+
+        private void OnEnable()
+        {
+            IsUsed = false;
+        }
+    }
+}
