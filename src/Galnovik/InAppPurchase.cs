@@ -1,3 +1,4 @@
+using Hoops;
 using Hoops.Ads;
 using Hoops.Game;
 using Hoops.Model;
