@@ -24,11 +24,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", x, y);
-        }
     }
 
     public struct Vector3
@@ -52,11 +47,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
-        }
     }
 
     public struct Rect
@@ -102,12 +92,10 @@ namespace UnityEngine
 
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
-        public static float Abs(float f) { return System.Math.Abs(f); }
     }
 
     public static class Random
