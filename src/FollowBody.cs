@@ -7,6 +7,7 @@ public class FollowBody : MonoBehaviour
     public Vector3 Offset = new Vector3(-1, 0f, 0f);
     void LateUpdate()
     {
+        if (Target == null) return;
         transform.position = Target.position;
         transform.position += Offset;
     }

@@ -1,6 +1,6 @@
 // Stand-in for DOTween: DOLocalMoveX/Y on a transform and DOFade on an Image or a CanvasGroup, with
-// SetRelative, SetEase, SetLoops (-1: restart forever) and OnComplete. Tweens advance with game
-// time each frame; a duration of 0 applies at once.
+// SetRelative, SetEase, SetLoops (-1: restart forever) and OnComplete; DOKill drops a target's
+// tweens. Tweens advance with game time each frame; a duration of 0 applies at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +98,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target)
+        {
+            return DOTween.Tweens.RemoveAll(x => x.Target == target);
+        }
+
         public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return new Tween(target, () => target.localPosition.x, v => target.localPosition = new Vector3(v, target.localPosition.y, target.localPosition.z), endValue, duration);

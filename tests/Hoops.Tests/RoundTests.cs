@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Galnovik;
+using Hoops.Game;
 using Hoops.Logic;
 using Hoops.Model;
 
@@ -64,6 +65,21 @@ namespace Hoops.Tests
 
             game.Wait(1.1f);
             Assert.Empty(game.Ctrl.Holder.transform.GetComponentsInChildren<Text>());
+        }
+
+        [Fact]
+        public void ItemsBehindTheViewGoBackToTheirPools()
+        {
+            using var game = new TestGame();
+            game.Click("GameController", "Touch");
+            game.Ctrl.RingObj.SetPause(true);
+            game.Wait(30f);
+
+            Lines lines = game.Ctrl.Lines;
+            float behind = -lines.transform.localPosition.x - 1000f;
+            Assert.All(lines.CashList, x => Assert.True(x.transform.localPosition.x >= behind));
+            Assert.All(lines.FruitList, x => Assert.True(x.transform.localPosition.x >= behind));
+            Assert.Equal(lines.CashList.Count + lines.FruitList.Count, lines.GetComponentsInChildren<BaseItem>().Length);
         }
 
         static T Place<T>(T item, Vector3 position) where T : BaseItem

@@ -117,6 +117,16 @@ namespace Hoops.Game
                 }
             }
 
+            // Pickups are enqueued in track order too, and go back to their pools by the same rule.
+            while (CashList.Count > 0 && (-transform.localPosition.x) > (CashList.Peek().transform.localPosition.x + 1000f))
+            {
+                DeleteCash(CashList.Dequeue());
+            }
+            while (FruitList.Count > 0 && (-transform.localPosition.x) > (FruitList.Peek().transform.localPosition.x + 1000f))
+            {
+                DeleteFruit(FruitList.Dequeue());
+            }
+
             // Keeps at least 1000 units of track built ahead; when the end comes closer, ten more
             // segments (2000 units) are added at once.
             if ((-transform.localPosition.x + 1000f) > LastPos.x)
@@ -252,6 +262,7 @@ namespace Hoops.Game
         public void Init()
         {
             transform.localPosition = Vector3.zero;
+            iy = 0;
 
             foreach (Line line in LineList)
             {

@@ -30,6 +30,7 @@ namespace Hoops.UI
             gameObject.SetActive(true);
             var group = GetComponent<CanvasGroup>();
             // A fade lasts 0.6 seconds, or 0 when instant.
+            group.DOKill();
             group.DOFade(fadeIn ? 1 : 0, instant ? 0f : 0.6f);
             group.interactable = fadeIn;
             group.blocksRaycasts = fadeIn;
