@@ -6,7 +6,6 @@ namespace Galnovik
     public class IGAWHelper
     {
         private static IGAWHelper _instance = null;
-        bool _logged = false;
 
         public static IGAWHelper Instance
         {

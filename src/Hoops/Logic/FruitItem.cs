@@ -18,9 +18,7 @@ namespace Hoops.Logic
         public override void OnUse()
         {
             IsUsed = true;
-            var userModel = Model.Holder.UserModel;
-            var gameModel = Model.Holder.GameModel;
-            gameModel.ScoreUp(ScoreValue);
+            Model.Holder.GameModel.ScoreUp(ScoreValue);
         }
 
         public override string Text()
