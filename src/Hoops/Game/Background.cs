@@ -13,7 +13,7 @@ namespace Hoops.Game
         public Image Img0;
         public Image Img1;
         int Index = 0;
-        int BackgourndIndex = 0;
+        int BackgroundIndex = 0;
         // Use this for initialization
         void Start()
         {
@@ -33,16 +33,16 @@ namespace Hoops.Game
             {
                 yield return new WaitForSeconds(30);
                 Index = 1 - Index;
-                BackgourndIndex = (BackgourndIndex + 1) % BackgroundList.Count;
+                BackgroundIndex = (BackgroundIndex + 1) % BackgroundList.Count;
                 if (Index == 1)
                 {
-                    Img1.sprite = BackgroundList[BackgourndIndex];
+                    Img1.sprite = BackgroundList[BackgroundIndex];
                     Img1.DOFade(1f, 2f);
                     Img0.DOFade(0f, 2f);
                 }
                 else
                 {
-                    Img0.sprite = BackgroundList[BackgourndIndex];
+                    Img0.sprite = BackgroundList[BackgroundIndex];
                     Img0.DOFade(1f, 2f);
                     Img1.DOFade(0f, 2f);
                 }

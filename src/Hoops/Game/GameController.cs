@@ -400,11 +400,11 @@ namespace Hoops.Game
             QuitPopupUI.Fade(quit, instant);
         }
 
-        public void SetPopupUI(bool enable, string decs = "", bool instant = false)
+        public void SetPopupUI(bool enable, string desc = "", bool instant = false)
         {
             PopupUI.Fade(enable, instant);
-            // Setup runs even when hiding, so the text is reset to empty when decs is left out.
-            PopupUI.Setup(decs);
+            // Setup runs even when hiding, so the text is reset to empty when desc is left out.
+            PopupUI.Setup(desc);
         }
 
         public void SetQuitPopup(bool enable)

@@ -23,7 +23,7 @@ namespace Hoops.UI
             public int salePercent;
         }
 
-        protected List<CashData> _coinList;
+        protected List<CashData> _cashList;
 
         public Transform ItemContent;
         public List<CashShopItem> ShopItemList;
@@ -32,7 +32,7 @@ namespace Hoops.UI
         {
             ShopItemList = ItemContent.GetComponentsInChildren<CashShopItem>().ToList();
 
-            _coinList = new List<CashData>()
+            _cashList = new List<CashData>()
             {
                 new CashData() { index = "dia for diamarket1", value = 400, salePercent = 0, price = 0.99f },
                 new CashData() { index = "dia for diamarket1", value = 1000, salePercent = 20, price = 1.99f },
@@ -42,10 +42,10 @@ namespace Hoops.UI
 
             // Only as many slots as both the scene and the list provide get set up; extra slots
             // keep their scene defaults.
-            int cn = Mathf.Min(ShopItemList.Count, _coinList.Count);
+            int cn = Mathf.Min(ShopItemList.Count, _cashList.Count);
             for (int loop = 0; loop < cn; ++loop)
             {
-                CashData data = _coinList[loop];
+                CashData data = _cashList[loop];
                 // The loop index is passed as the slot index that Refresh uses to fetch store
                 // prices.
                 ShopItemList[loop].Setup(loop, data);
