@@ -21,12 +21,11 @@ namespace Hoops.Tests
     /// </summary>
     public class TestGame : IDisposable
     {
-        public readonly string DataPath;
+        readonly string _dataPath = Path.Combine(Path.GetTempPath(), "hoops-" + Guid.NewGuid());
 
-        public TestGame(string dataPath = null, Action beforeStart = null)
+        public TestGame()
         {
-            DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "hoops-" + Guid.NewGuid());
-            Launch(beforeStart);
+            Launch();
         }
 
         public void Launch(Action beforeStart = null)
@@ -37,7 +36,7 @@ namespace Hoops.Tests
                 t.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             }
             typeof(GameOverUI).GetField("shareCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
-            Host.DataPath = DataPath;
+            Host.DataPath = _dataPath;
             UnityEngine.Random.InitState(7);
             beforeStart?.Invoke();
             Scene.Start();
